@@ -54,7 +54,7 @@ namespace ulbempworkplan.Account
             }
             catch (System.Exception ex)
             {
-                Trace.WriteLine("[ValidateUser] Exception " + ex.Message);
+                System.Diagnostics.Trace.WriteLine("[ValidateUser] Exception " + ex.Message);
                 clsLogWriter.writeEx(ex, this);
             }
             if (null == strUserPass)
@@ -169,7 +169,7 @@ namespace ulbempworkplan.Account
             }
             catch (System.Exception ex)
             {
-                Trace.WriteLine("[ValidateUser] Exception " + ex.Message);
+                System.Diagnostics.Trace.WriteLine("[ValidateUser] Exception " + ex.Message);
                 clsLogWriter.writeEx(ex, this);
             }
         }

@@ -1,0 +1,1 @@
+<%@ Application Inherits="ulbempworkplan.MvcApplication" Language="C#" %>
