@@ -481,22 +481,22 @@ namespace ulbempworkplan
                         for (int row = 0; row < dtExelData.Rows.Count; row++)
                         {
                             j = 1;
-                            // Columns.Count is 15 here, so the loop visits source columns 2 to 12.
-                            for (int col = 2; col < dtExelData.Columns.Count-2; col++)
+                            // Columns.Count is 15 here, one source column for each heading.
+                            for (int col = 0; col < dtExelData.Columns.Count; col++)
                             {
-                                if ((col == 2) || (col == 4) || (col == 5) || (col == 6) || (col == 7) || (col == 8) || (col == 9) || (col == 10) || (col == 12) || (col == 15))
+                                if ((col == 0) || (col == 2) || (col == 3) || (col == 4) || (col == 5) || (col == 6) || (col == 7) || (col == 8) || (col == 10) || (col == 13) || (col == 14))
                                 {
                                     if (dtExelData.Rows[row][col] != DBNull.Value)
                                         ws1.Cells[i, j].Value = dtExelData.Rows[row][col].ToString();
                                 }
                                 else                                   
                                 {
-                                    if(col==3)
+                                    if((col==1) || (col==12))
                                     {
                                        if (dtExelData.Rows[row][col] != DBNull.Value)
                                             ws1.Cells[i, j].Value = clsContant.convertDate(dtExelData.Rows[row][col].ToString()); 
                                     }
-                                    else if((col==11) || (col==14))
+                                    else if((col==9) || (col==11))
                                     {
                                         if (dtExelData.Rows[row][col] != DBNull.Value)
                                             ws1.Cells[i, j].Value = Int32.Parse(dtExelData.Rows[row][col].ToString());

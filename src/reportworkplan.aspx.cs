@@ -433,11 +433,11 @@ namespace ulbempworkplan
                         for (int i = 0; i < dtExelData.Rows.Count; i++)
                         {
                             intColumnNo = 1;
-                            // Spreadsheet column is always j - 1, because intColumnNo advances for
-                            // every j, including values no branch writes. So j = 2 lands in column
-                            // 1 ("ULB") and j = 3 in column 2 ("Date"). The first two and last two
-                            // table columns are never read.
-                            for (int j = 2; j < dtExelData.Columns.Count-2; j++)
+                            // Table columns 2 (ulb_name) to 15 (details_workplan) are read, so
+                            // j = 2 lands in column 1 ("ULB"). slno, ulb_code and ins_dt are never
+                            // read, and month_workplan_id (j = 13) takes no column, so week and
+                            // details land under "Week" and "Work Plan Details".
+                            for (int j = 2; j < dtExelData.Columns.Count-1; j++)
                             {
                                 if (j == 2 || j == 4 || j == 5 || j == 6 || j == 7 || j == 8 || j == 9 || j == 10 || j == 12 || j == 15)
                                 {
@@ -460,7 +460,8 @@ namespace ulbempworkplan
                                     if (dtExelData.Rows[i][j] != DBNull.Value)
                                         excelWorksheet.Cells[intRowNo, intColumnNo].Value = int.Parse(dtExelData.Rows[i][j].ToString());
                                 }
-                                intColumnNo++;
+                                if (j != 13)
+                                    intColumnNo++;
 
                             }
                             intRowNo++;
