@@ -26,7 +26,7 @@ namespace ulbempworkplan.Account
                 if (!IsPostBack)
                 {
                     txtUserName.Focus();
-                    if (Session["user"] != null)
+                    if (Session["user_id"] != null)
                     {
                         Response.Redirect("~/default.aspx", true);
                     }
