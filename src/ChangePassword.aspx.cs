@@ -99,7 +99,7 @@ namespace ulbempworkplan
                 Session["name"] = null;
                 Session["role"] = null;
                 Session.Abandon();
-                Response.Redirect("~/Account/Login.aspx", true);
+                Response.Redirect("~/Account/Login.aspx", false);
             }
             catch (System.Exception ex)
             {
@@ -215,6 +215,7 @@ namespace ulbempworkplan
                 }
 
                 string strMysql = "";
+                string strStoredPass = "";
 
                 var dbTransactionUsingPooling = objDataTransaction;
                 var dt = dbTransactionUsingPooling.SelectDataTable("select * from user_master where name='"+MySqlHelper.EscapeString(Session["name"].ToString().Trim())+"' and user_id='"+MySqlHelper.EscapeString(Session["user_id"].ToString().Trim())+"'");
@@ -222,7 +223,8 @@ namespace ulbempworkplan
                 {
                     if (dt.Rows.Count > 0)
                     {
-                        if (dt.Rows[0]["password"].ToString().Trim() != txtOldPasswrd.Text.Trim())
+                        strStoredPass = dt.Rows[0]["password"].ToString().Trim();
+                        if (!clsContant.verifyPassword(txtOldPasswrd.Text.Trim(), strStoredPass))
                         {
                             ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Old Password not valid')", true);
                             return;
@@ -240,7 +242,7 @@ namespace ulbempworkplan
                 TimeZoneInfo myIndianZone = TimeZoneInfo.FindSystemTimeZoneById("India Standard Time");
                 String strDt = System.TimeZoneInfo.ConvertTimeFromUtc(System.DateTime.UtcNow, myIndianZone).ToString("yyyy-MM-dd HH:mm:ss");
                 
-                strMysql = "update user_master set password='" + MySqlHelper.EscapeString(txtNewPassord.Text.Trim()) + "' where name='"+MySqlHelper.EscapeString(Session["name"].ToString().Trim())+"' and user_id='"+MySqlHelper.EscapeString(Session["user_id"].ToString().Trim())+"' and password='"+MySqlHelper.EscapeString(this.txtOldPasswrd.Text.Trim())+"'";
+                strMysql = "update user_master set password='" + MySqlHelper.EscapeString(clsContant.hashPassword(txtNewPassord.Text.Trim())) + "' where name='"+MySqlHelper.EscapeString(Session["name"].ToString().Trim())+"' and user_id='"+MySqlHelper.EscapeString(Session["user_id"].ToString().Trim())+"' and password='"+MySqlHelper.EscapeString(strStoredPass)+"'";
                 int intRes = objDataTransaction.executeNonSelectSQL(strMysql);
                 if (intRes > 0)
                 {

@@ -48,6 +48,9 @@ namespace ulbempworkplan
 
                         break;
 
+                    default:
+                        clsLogWriter.writeEx(ex, this);
+                        break;
 
 
                 }
@@ -182,14 +185,16 @@ namespace ulbempworkplan
         /// executeNonSelectSQL: It is used to Fire Insert, Update, Delete Queries
         /// </summary>
         /// <param name="strSQLStmt">Insert, Update, Delete Queries</param>
+        /// <param name="arrParams">Values of the query's @ parameters</param>
         /// <returns>Number of affected rows, or -1 on error</returns>
-        public int executeNonSelectSQL(string strSQLStmt)
+        public int executeNonSelectSQL(string strSQLStmt, params MySqlParameter[] arrParams)
         {
             int iRetValue = -1;
             try
             {
                 objConnection.Open();
                 objCommand = new MySqlCommand(strSQLStmt, objConnection);
+                objCommand.Parameters.AddRange(arrParams);
                 iRetValue = objCommand.ExecuteNonQuery();
                 return iRetValue;
             }
@@ -252,15 +257,27 @@ namespace ulbempworkplan
             try
             {
                 objConnection.Open();
-                using (SqlBulkCopy bulkCopy = new SqlBulkCopy(objConnection.ConnectionString, SqlBulkCopyOptions.KeepIdentity))
+                // One parameterised insert a row, in one transaction; identity values are kept
+                // as given.
+                using (MySqlTransaction objTransaction = objConnection.BeginTransaction())
+                using (MySqlCommand bulkCopy = new MySqlCommand("", objConnection, objTransaction))
                 {
+                    string strColumns = "", strValues = "";
                     foreach (DataColumn col in dtSrcDataTable.Columns)
                     {
-                        bulkCopy.ColumnMappings.Add(col.ColumnName, col.ColumnName);
+                        strColumns += (strColumns == "" ? "`" : ",`") + col.ColumnName + "`";
+                        strValues += (strValues == "" ? "@p" : ",@p") + col.Ordinal;
+                        bulkCopy.Parameters.Add(new MySqlParameter("@p" + col.Ordinal, null));
                     }
-                    bulkCopy.BulkCopyTimeout = 2000;
-                    bulkCopy.DestinationTableName = strDestinationTableName;
-                    bulkCopy.WriteToServer(dtSrcDataTable);
+                    bulkCopy.CommandTimeout = 2000;
+                    bulkCopy.CommandText = "insert into " + strDestinationTableName + "(" + strColumns + ") values(" + strValues + ")";
+                    foreach (DataRow row in dtSrcDataTable.Rows)
+                    {
+                        foreach (DataColumn col in dtSrcDataTable.Columns)
+                            bulkCopy.Parameters[col.Ordinal].Value = row[col];
+                        bulkCopy.ExecuteNonQuery();
+                    }
+                    objTransaction.Commit();
                 }
                 return 1;
             }

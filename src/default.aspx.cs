@@ -83,7 +83,7 @@ namespace ulbempworkplan
                 Session["name"] = null;
                 Session["role"] = null;
                 Session.Abandon();
-                Response.Redirect("~/Account/Login.aspx", true);
+                Response.Redirect("~/Account/Login.aspx", false);
             }
             catch (Exception ex)
             {

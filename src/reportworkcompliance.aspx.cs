@@ -159,9 +159,9 @@ namespace ulbempworkplan
                 Session["role"] = null;
                 Session.Abandon();
 
-                // Ending the response raises ThreadAbortException, which reaches the catch below
-                // and is logged before the runtime rethrows it.
-                Response.Redirect("~/Account/Login.aspx", true);
+                // endResponse false lets the page finish its cycle, so no ThreadAbortException
+                // reaches the catch below to be logged.
+                Response.Redirect("~/Account/Login.aspx", false);
             }
             catch (Exception ex)
             {
@@ -193,9 +193,9 @@ namespace ulbempworkplan
             int intTableFlag = 0;
             string strQuery = "";
             string p = "";
-            // This picks between all bodies and the selected body by session name, not by the
-            // checkbox.
-            if (Session["name"].ToString() == "Administrator")
+            // Same rule as the on-screen report: all bodies only when the visible checkbox is
+            // ticked.
+            if ((chkAllULB.Visible) && (chkAllULB.Checked))
             {
                 // DATE_FORMAT turns the compliance date into dd/mm/yyyy text before it reaches the
                 // export.
@@ -552,7 +552,7 @@ namespace ulbempworkplan
                     Response.Clear();
                     // The file name always uses the dropdown text, even when the query covered
                     // every body.
-                    Response.AddHeader("content-disposition", "attachment;  filename=" + ddlULB.SelectedItem.Text + "_Work Plan Details.xlsx");
+                    Response.AddHeader("content-disposition", "attachment;  filename=\"" + ddlULB.SelectedItem.Text + "_Work Plan Details.xlsx\"");
                     Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                     Response.BinaryWrite(excelPkt.GetAsByteArray());
                     // Response.End raises ThreadAbortException, which the catch below logs before
@@ -594,9 +594,9 @@ namespace ulbempworkplan
                 {
                     foreach (DataColumn column in dataTable.Columns)
                     {
-                        // Values are wrapped in double quotes so commas inside them stay in one
-                        // field; null values become "".
-                        sb.Append("\"" + dr[column].ToString() + "\",");
+                        // Values are wrapped in double quotes, their own quotes doubled, so commas
+                        // and quotes inside them stay in one field; null values become "".
+                        sb.Append("\"" + dr[column].ToString().Replace("\"", "\"\"") + "\",");
                     }
                     sb.Append("\r\n");
                 }
@@ -635,7 +635,7 @@ namespace ulbempworkplan
                         Response.ClearHeaders();
                         Response.ClearContent();
                         Response.ContentType = "text/CSV";
-                        Response.AddHeader("content-disposition", "attachment; filename=Vehicle Master.csv");
+                        Response.AddHeader("content-disposition", "attachment; filename=\"Vehicle Master.csv\"");
                         Response.Write(ToCSV(dtSendMail));
                         Response.End();
 

@@ -155,7 +155,7 @@ namespace ulbempworkplan
                 Session["name"] = null;
                 Session["role"] = null;
                 Session.Abandon();
-                Response.Redirect("~/Account/Login.aspx", true);
+                Response.Redirect("~/Account/Login.aspx", false);
             }
             catch (Exception ex)
             {
@@ -187,9 +187,9 @@ namespace ulbempworkplan
             string strSqlReport = "";
             string strSqlSignature = "";
 
-            // The Administrator name exports every ULB ordered by ulb_code then slno. Everyone
-            // else gets only the row set whose ulb_name equals the selected text.
-            if (Session["name"].ToString() == "Administrator")
+            // The ticked all-ULB box, which only the Administrator sees, exports every ULB ordered
+            // by ulb_code then slno. Otherwise only the rows whose ulb_name equals the selected text.
+            if (chkAllULB.Visible && chkAllULB.Checked)
             {
                 strSqlReport = "select * from workplan order by ulb_code,slno";
             }
@@ -495,7 +495,7 @@ namespace ulbempworkplan
                     // only the workbook bytes. Response.End stops the page from rendering after
                     // them.
                     Response.Clear();
-                    Response.AddHeader("content-disposition", "attachment;  filename="+ddlULB.SelectedItem.Text + "_Work Plan Details.xlsx");
+                    Response.AddHeader("content-disposition", "attachment;  filename=\""+ddlULB.SelectedItem.Text + "_Work Plan Details.xlsx\"");
                     Response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                     Response.BinaryWrite(excelPackage.GetAsByteArray());
                     Response.End();
@@ -516,8 +516,9 @@ namespace ulbempworkplan
             StringBuilder sb = new StringBuilder();
 
             // A table with no columns yields an empty string. Otherwise header names are written
-            // unquoted and every data value inside double quotes. Each line ends with a trailing
-            // comma before CRLF. Null values become "" because DBNull converts to an empty string.
+            // unquoted and every data value inside double quotes, its own quotes doubled. Each line
+            // ends with a trailing comma before CRLF. Null values become "" because DBNull converts
+            // to an empty string.
             if (dataTable.Columns.Count != 0)
             {
                 foreach (DataColumn column in dataTable.Columns)
@@ -531,7 +532,7 @@ namespace ulbempworkplan
                 {
                     foreach (DataColumn column in dataTable.Columns)
                     {
-                        sb.Append("\"" + row[column].ToString() + "\",");
+                        sb.Append("\"" + row[column].ToString().Replace("\"", "\"\"") + "\",");
                     }
 
                     sb.Append("\r\n");
@@ -566,7 +567,7 @@ namespace ulbempworkplan
                         Response.ClearContent();
 
                         Response.ContentType = "text/CSV";
-                        Response.AddHeader("content-disposition", "attachment; filename=Vehicle Master.csv");
+                        Response.AddHeader("content-disposition", "attachment; filename=\"Vehicle Master.csv\"");
                         Response.Write(ToCSV(dtbl));
                         Response.End();
                     }

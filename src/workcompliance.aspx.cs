@@ -186,7 +186,7 @@ namespace ulbempworkplan
                 Session["name"] = null;
                 Session["role"] = null;
                 Session.Abandon();
-                Response.Redirect("~/Account/Login.aspx", true);
+                Response.Redirect("~/Account/Login.aspx", false);
             }
             catch (Exception ex)
             {
@@ -233,6 +233,7 @@ namespace ulbempworkplan
             catch (Exception ex)
             {
                 clsLogWriter.writeEx(ex, this);
+                txtWkPlan.Text = "";
             }
         }
         protected void ddlULB_SelectedIndexChanged(object sender, EventArgs e)
@@ -434,7 +435,7 @@ namespace ulbempworkplan
                 sql12 += (txtDeptOther.Text.Equals("")) ? "NULL," : "'" + MySqlHelper.EscapeString(txtDeptOther.Text.Replace("'", "").Trim()) + "',";
                 sql12 += (ddlDesignation.SelectedItem.ToString().Trim().Equals("")) ? "NULL," : "'" + MySqlHelper.EscapeString(ddlDesignation.SelectedItem.ToString().Trim().Replace("'", "").Trim()) + "',";
                 sql12 += (txtDesignationOther.Text.Equals("")) ? "NULL," : "'" + MySqlHelper.EscapeString(txtDesignationOther.Text.Replace("'", "").Trim()) + "',";
-                sql12 += (txtName.Text.Equals("")) ? "NULL," : "'" + MySqlHelper.EscapeString(txtName.Text.Replace("'", "").Trim()) + "',";          
+                sql12 += (txtName.Text.Equals("")) ? "NULL," : "'" + MySqlHelper.EscapeString(txtName.Text.Trim()) + "',";          
                 sql12 += (ddlYear.SelectedItem.ToString().Trim().Equals("")) ? "NULL," : "'" + MySqlHelper.EscapeString(ddlYear.SelectedItem.ToString().Trim().Replace("'", "").Trim()) + "',";
                 sql12 += (ddlMonth.SelectedItem.ToString().Trim().Equals("")) ? "NULL," : "'" + MySqlHelper.EscapeString(ddlMonth.SelectedItem.ToString().Trim().Replace("'", "").Trim()) + "',";
                 sql12 += monthid.ToString().Trim() + ",";
@@ -452,11 +453,14 @@ namespace ulbempworkplan
                 else
                 {
                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Record not saved')", true);
+                    return;
                 }
             }
             catch (Exception ex)
             {
                 clsLogWriter.writeEx(ex, this);
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Record not saved')", true);
+                return;
             }
             SetZero();
         }

@@ -171,7 +171,7 @@ namespace ulbempworkplan
                 Session["name"] = null;
                 Session["role"] = null;
                 Session.Abandon();
-                Response.Redirect("~/Account/Login.aspx", true);
+                Response.Redirect("~/Account/Login.aspx", false);
             }
             catch (System.Exception ex)
             {
@@ -366,7 +366,7 @@ namespace ulbempworkplan
                 strValues = strValues + ((txtDeptOther.Text.Equals("")) == false ? ("'" + MySqlHelper.EscapeString(txtDeptOther.Text.Replace("'", "").Trim()) + "',") : "NULL,");
                 strValues = strValues + ((ddlDesignation.SelectedItem.ToString().Trim().Equals("")) == false ? ("'" + MySqlHelper.EscapeString(ddlDesignation.SelectedItem.ToString().Trim().Replace("'", "").Trim()) + "',") : "NULL,");
                 strValues = strValues + ((txtDesignationOther.Text.Equals("")) == false ? ("'" + MySqlHelper.EscapeString(txtDesignationOther.Text.Replace("'", "").Trim()) + "',") : "NULL,");
-                strValues = strValues + ((txtName.Text.Equals("")) == false ? ("'" + MySqlHelper.EscapeString(txtName.Text.Replace("'", "").Trim()) + "',") : "NULL,");
+                strValues = strValues + ((txtName.Text.Equals("")) == false ? ("'" + MySqlHelper.EscapeString(txtName.Text.Trim()) + "',") : "NULL,");
                 strValues = strValues + ((ddlYear.SelectedItem.ToString().Trim().Equals("")) == false ? ("'" + MySqlHelper.EscapeString(ddlYear.SelectedItem.ToString().Trim().Replace("'", "").Trim()) + "',") : "NULL,");
                 strValues = strValues + ((ddlMonth.SelectedItem.ToString().Trim().Equals("")) == false ? ("'" + MySqlHelper.EscapeString(ddlMonth.SelectedItem.ToString().Trim().Replace("'", "").Trim()) + "',") : "NULL,");
                 strValues = strValues + (intMonth.ToString().Trim() + ",");
@@ -385,11 +385,14 @@ namespace ulbempworkplan
                 else
                 {
                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Record not saved')", true);
+                    return;
                 }
             }
             catch (System.Exception ex)
             {
                 clsLogWriter.writeEx(ex, this);
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Record not saved')", true);
+                return;
             }
             SetZero();
         }

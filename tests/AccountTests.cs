@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -9,14 +10,23 @@ namespace ulbempworkplan.Tests
 {
     public class AccountTests
     {
-        /// <summary>A user of the test's own, since no screen creates users.</summary>
-        private static string CreateUser(string strPass)
+        /// <summary>old1 as user_master keeps it: iterations$salt$hash of PBKDF2 with SHA-256.</summary>
+        private const string Old1Hash = "100000$UbELMe3eE/GVtSYbUkMHgw==$fs0dj35Z8AybW682JLGCxK6lhgiVeRsVnxz994Rj95g=";
+
+        private static string Mysql(string strSql)
         {
-            string strUser = "pw" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            Process objMysql = Process.Start(new ProcessStartInfo("mysql", new[] { "ulbempworkplan", "-e",
-                "INSERT INTO user_master (user_id, name, role, password, email_id) VALUES ('" + strUser + "', 'Tester " + strUser + "', 'ULB', '" + strPass + "', '" + strUser + "@workplan.example')" }));
+            Process objMysql = Process.Start(new ProcessStartInfo("mysql", new[] { "ulbempworkplan", "-N", "-e", strSql }) { RedirectStandardOutput = true });
+            string strOut = objMysql.StandardOutput.ReadToEnd().Trim();
             objMysql.WaitForExit();
             Assert.Equal(0, objMysql.ExitCode);
+            return strOut;
+        }
+
+        /// <summary>A user of the test's own with the password old1, since no screen creates users.</summary>
+        private static string CreateUser()
+        {
+            string strUser = "pw" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            Mysql("INSERT INTO user_master (user_id, name, role, password, email_id) VALUES ('" + strUser + "', 'Tester " + strUser + "', 'ULB', '" + Old1Hash + "', '" + strUser + "@workplan.example')");
             return strUser;
         }
 
@@ -34,7 +44,7 @@ namespace ulbempworkplan.Tests
         [InlineData("old1", "new1", "new2", "alert('New Passowrd and Confirm Password missmatched')")]
         public void ChangePasswordRefusesWithItsAlert(string strOld, string strNew, string strConfirm, string strAlert)
         {
-            string strUser = CreateUser("old1");
+            string strUser = CreateUser();
             Assert.Contains(strAlert, ChangePassword(WebSession.SignedIn(strUser, "old1"), strOld, strNew, strConfirm));
             WebSession.SignedIn(strUser, "old1");
         }
@@ -42,8 +52,9 @@ namespace ulbempworkplan.Tests
         [Fact]
         public void ChangedPasswordSignsInAndTheOldOneNoLonger()
         {
-            string strUser = CreateUser("old1");
+            string strUser = CreateUser();
             Assert.Contains("alert('Password Changed Successfully')", ChangePassword(WebSession.SignedIn(strUser, "old1"), "old1", "new1", "new1"));
+            Assert.NotEqual("new1", Mysql("SELECT password FROM user_master WHERE user_id='" + strUser + "'"));
 
             WebSession.SignedIn(strUser, "new1");
             WebSession objSession = new WebSession();
@@ -63,9 +74,11 @@ namespace ulbempworkplan.Tests
             Assert.Equal(strMessage, objSession.Text("lblMsg"));
         }
 
+        /// <summary>Only a hash is kept, so a new password is set and mailed; it signs in.</summary>
         [Fact]
         public void ForgottenPasswordIsMailedToTheUsersAddress()
         {
+            string strUser = CreateUser();
             string strDir = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(strDir, "run", "mail.log")))
                 strDir = Path.GetDirectoryName(strDir);
@@ -74,7 +87,7 @@ namespace ulbempworkplan.Tests
 
             WebSession objSession = new WebSession();
             objSession.Get("/Account/Login.aspx");
-            objSession.PostBack("LinkButtonCantLogIn", new Dictionary<string, string> { ["txtUserName"] = "admin" });
+            objSession.PostBack("LinkButtonCantLogIn", new Dictionary<string, string> { ["txtUserName"] = strUser });
             Assert.Equal("Password has been sent to your email address.", objSession.Text("lblMsg"));
 
             string strMail = "";
@@ -86,8 +99,8 @@ namespace ulbempworkplan.Tests
                     strMail = new StreamReader(objFile).ReadToEnd();
                 }
             }
-            Assert.Contains("To: <admin@workplan.example>", strMail);
-            Assert.Contains("Your Password is admin123", strMail);
+            Assert.Contains("To: <" + strUser + "@workplan.example>", strMail);
+            WebSession.SignedIn(strUser, Regex.Match(strMail, "Your Password is (\\S+)").Groups[1].Value);
         }
 
         [Fact]

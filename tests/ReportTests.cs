@@ -153,6 +153,11 @@ namespace ulbempworkplan.Tests
             Assert.Equal(strPage.Contains("compliance") ? 15 : 13, dicHeadings.Count);
             foreach (var objPair in dicExpected)
                 Assert.Equal(objPair.Value, dicCells.GetValueOrDefault(dicHeadings[objPair.Key] + strRow));
+            Assert.DoesNotContain(objData.Bhubaneswar, dicCells.Values);
+
+            objSession.Get(strPage);
+            objSession.Post(new Dictionary<string, string> { ["ddlULB"] = "ULB002", ["chkAllULB"] = "on", ["btnExprotExcel.x"] = "4", ["btnExprotExcel.y"] = "4" });
+            Assert.Contains(objData.Bhubaneswar, Cells(objSession.Response.Content.ReadAsByteArrayAsync().Result).Values);
         }
     }
 }

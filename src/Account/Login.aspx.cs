@@ -60,10 +60,10 @@ namespace ulbempworkplan.Account
             if (null == strUserPass)
                 return false;
 
-            // The parameter passed in to the Compare method indicates to 
-            // be case sensitive.
+            // The stored value is a salted hash: the typed password is hashed with its salt and
+            // compared.
 
-            return (0 == string.Compare(strUserPass, passWord, false));
+            return clsContant.verifyPassword(passWord, strUserPass);
         }
         protected void cmdLogin_Click(object sender, EventArgs e)
         {
@@ -148,9 +148,16 @@ namespace ulbempworkplan.Account
 
                             if (emailId != "")
                             {
-                                strUserPass = dtUserInfo.Rows[0]["password"].ToString();
+                                // Only a hash of the password is kept, so a new random one is
+                                // stored and mailed.
+                                byte[] arrNewPass = new byte[9];
+                                System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(arrNewPass);
+                                strUserPass = Convert.ToBase64String(arrNewPass);
 
-                                int n = sendMail(emailId, "Forgot Password", "Your Password is " + strUserPass);
+                                int n = objDataTransaction.executeNonSelectSQL("update user_master set password=@password where user_id=@user_id",
+                                    new MySqlParameter("@password", clsContant.hashPassword(strUserPass)), new MySqlParameter("@user_id", dtUserInfo.Rows[0]["user_id"].ToString()));
+                                if (n == 1)
+                                    n = sendMail(emailId, "Forgot Password", "Your Password is " + strUserPass);
 
                                 if (n == 1)
                                 {
