@@ -100,6 +100,7 @@ namespace ulbempworkplan.Tests
                 }
             }
             Assert.Contains("To: <" + strUser + "@workplan.example>", strMail);
+            Assert.DoesNotContain(Old1Hash, strMail);
             WebSession.SignedIn(strUser, Regex.Match(strMail, "Your Password is (\\S+)").Groups[1].Value);
         }
 
