@@ -151,7 +151,8 @@ namespace ulbempworkplan.Account
                                 // Only a hash of the password is kept, so a new random one is
                                 // stored and mailed.
                                 byte[] arrNewPass = new byte[9];
-                                System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(arrNewPass);
+                                using (System.Security.Cryptography.RandomNumberGenerator objRandom = System.Security.Cryptography.RandomNumberGenerator.Create())
+                                    objRandom.GetBytes(arrNewPass);
                                 strUserPass = Convert.ToBase64String(arrNewPass);
 
                                 int n = objDataTransaction.executeNonSelectSQL("update user_master set password=@password where user_id=@user_id",
