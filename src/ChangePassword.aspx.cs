@@ -217,8 +217,7 @@ namespace ulbempworkplan
                 string strMysql = "";
                 string strStoredPass = "";
 
-                var dbTransactionUsingPooling = objDataTransaction;
-                var dt = dbTransactionUsingPooling.SelectDataTable("select * from user_master where name='"+MySqlHelper.EscapeString(Session["name"].ToString().Trim())+"' and user_id='"+MySqlHelper.EscapeString(Session["user_id"].ToString().Trim())+"'");
+                var dt = objDataTransaction.SelectDataTable("select * from user_master where name='"+MySqlHelper.EscapeString(Session["name"].ToString().Trim())+"' and user_id='"+MySqlHelper.EscapeString(Session["user_id"].ToString().Trim())+"'");
                 if (dt != null)
                 {
                     if (dt.Rows.Count > 0)

@@ -81,7 +81,7 @@ namespace ulbempworkplan
             {
                 DataTable dtULB = objDataTransaction.SelectDataTable("select * from ulb_master order by ulb_name");
 
-                List<ListItem> cntrlULB = new System.Collections.Generic.List<ListItem>();
+                List<ListItem> cntrlULB = new List<ListItem>();
                 // With no rows the dropdown keeps whatever items the markup declared.
                 if (dtULB.Rows.Count > 0)
                 {
@@ -240,7 +240,7 @@ namespace ulbempworkplan
             try
             {
 
-                string[] strDate = (strInput).Split('/');
+                string[] strDate = strInput.Split('/');
                 // The first two parts are zero-padded, so A/B/YYYY hh:mm:ss becomes 0B/0A/YYYY
                 // with the two parts swapped.
                 if (strDate[0].Length == 1)
@@ -275,7 +275,7 @@ namespace ulbempworkplan
             try
             {
 
-                string[] strDate = (strInput).Split('/');
+                string[] strDate = strInput.Split('/');
                 if (strDate[0].Length == 1)
                 {
                     strDate[0] = '0' + strDate[0];
@@ -418,7 +418,7 @@ namespace ulbempworkplan
                             rng.Style.HorizontalAlignment = ExcelHorizontalAlignment.Center;
                             //Fill Cell with Skyblue Color
                             rng.Style.Fill.PatternType = ExcelFillStyle.Solid;
-                            rng.Style.Fill.BackgroundColor.SetColor(Color.FromArgb(((byte)(184)), ((byte)(204)), ((byte)(228))));
+                            rng.Style.Fill.BackgroundColor.SetColor(Color.FromArgb(184, 204, 228));
 
                             rng.Style.Border.Bottom.Style = ExcelBorderStyle.Thin;
                             rng.Style.Border.Top.Style = ExcelBorderStyle.Thin;
@@ -460,7 +460,7 @@ namespace ulbempworkplan
                             rng.Style.HorizontalAlignment = ExcelHorizontalAlignment.Center;
                             rng.Style.VerticalAlignment = ExcelVerticalAlignment.Center;
                             rng.Style.Fill.PatternType = ExcelFillStyle.Solid;
-                            rng.Style.Fill.BackgroundColor.SetColor(Color.FromArgb(((byte)(133)), ((byte)(255)), ((byte)(174))));
+                            rng.Style.Fill.BackgroundColor.SetColor(Color.FromArgb(133, 255, 174));
                             rng.Style.Border.Bottom.Style = ExcelBorderStyle.Thin;
                             rng.Style.Border.Top.Style = ExcelBorderStyle.Thin;
                             rng.Style.Border.Left.Style = ExcelBorderStyle.Thin;
@@ -537,8 +537,7 @@ namespace ulbempworkplan
 
                     // Font covers rows 1 to i, one row past the last data row.
                     ExcelRange rngtest = ws1.Cells[1, 1, i, 15];
-                    var fontObj = rngtest.Style.Font;
-                    fontObj.SetFromFont(new System.Drawing.Font("Times New Roman", 12));
+                    rngtest.Style.Font.SetFromFont(new System.Drawing.Font("Times New Roman", 12));
 
                     ws1.Protection.IsProtected = false;
                     ws1.Protection.AllowSelectLockedCells = false;

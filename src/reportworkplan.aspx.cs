@@ -215,8 +215,7 @@ namespace ulbempworkplan
                 // Reads fixed positions: characters 0-1, 3-4 and 6-9 of a "dd/MM/yyyy"-shaped
                 // value. It returns them year first, so "25/12/2023" becomes "2023/12/25". Input
                 // shorter than 10 characters throws, is logged, and comes back unchanged.
-                string strDate = strValue.Substring(6, 4) + "/" + strValue.Substring(3, 2) + "/" + strValue.Substring(0, 2);
-                strValue = strDate;
+                strValue = strValue.Substring(6, 4) + "/" + strValue.Substring(3, 2) + "/" + strValue.Substring(0, 2);
                 return strValue;
             }
             catch (Exception ex)
