@@ -81,7 +81,7 @@ namespace ulbempworkplan
             {
                 DataTable dtULB = objDataTransaction.SelectDataTable("select * from ulb_master order by ulb_name");
 
-                List<ListItem> cntrlULB = new List<ListItem>();
+                List<ListItem> lstULB = new List<ListItem>();
                 // With no rows the dropdown keeps whatever items the markup declared.
                 if (dtULB.Rows.Count > 0)
                 {
@@ -90,15 +90,15 @@ namespace ulbempworkplan
                     {
                         // Text is the body name and value is the code; the report queries filter
                         // on the text, which is matched against ulb_name.
-                        cntrlULB.Add(new ListItem(dtULB.Rows[i]["ulb_name"].ToString(), dtULB.Rows[i]["ulb_code"].ToString()));
+                        lstULB.Add(new ListItem(dtULB.Rows[i]["ulb_name"].ToString(), dtULB.Rows[i]["ulb_code"].ToString()));
                     }
-                    ddlULB.Items.AddRange(cntrlULB.ToArray());
+                    ddlULB.Items.AddRange(lstULB.ToArray());
                     ddlULB.SelectedIndex = 0;
                 }
             }
-            catch (Exception _ex)
+            catch (Exception ex)
             {
-                clsLogWriter.writeEx(_ex, this);
+                clsLogWriter.writeEx(ex, this);
             }
         }
 
@@ -137,9 +137,9 @@ namespace ulbempworkplan
                     }
                 }
             }
-            catch (Exception _ex)
+            catch (Exception ex)
             {
-                clsLogWriter.writeEx(_ex, this);
+                clsLogWriter.writeEx(ex, this);
             }
         }
         #region Application Event Handler
@@ -189,10 +189,10 @@ namespace ulbempworkplan
         protected void btnExprotExcel_Click(object sender, EventArgs e)
         {
             DataTable dtExelData = null;
-            DataTable dtEmployee = null;
+            DataTable dtSignature = null;
             int intTableFlag = 0;
             string strQuery = "";
-            string p = "";
+            string strSqlSignature = "";
             // Same rule as the on-screen report: all bodies only when the visible checkbox is
             // ticked.
             if ((chkAllULB.Visible) && (chkAllULB.Checked))
@@ -207,12 +207,12 @@ namespace ulbempworkplan
             }
 
             dtExelData = objDataTransaction.SelectDataTableLong(strQuery);
-            dtEmployee = objDataTransaction.SelectDataTableLong(p);
+            dtSignature = objDataTransaction.SelectDataTableLong(strSqlSignature);
 
             // With no rows nothing is written and the page simply posts back.
             if (dtExelData.Rows.Count > 0)
             {
-                ExportToExcel(dtExelData, dtEmployee, intTableFlag);
+                ExportToExcel(dtExelData, dtSignature, intTableFlag);
             }
         }
 
@@ -301,7 +301,7 @@ namespace ulbempworkplan
         {
             try
             {
-                string p = "";
+                string strQuery = "";
                 
                 // Only an administrator can see the checkbox, so only an administrator can list
                 // every body.
@@ -309,19 +309,19 @@ namespace ulbempworkplan
                 {
                     // Unlike the exports, entrdt is not formatted in SQL here, so the grid shows
                     // the server's default date text.
-                    p = "SELECT b.ulb_name,b.entrdt,b.scheme,b.schemeother,b.dept,b.deptother,b.desig,b.desigother,b.staff_name,b.year_workplan,b.month_workplan,b.week_workplan,a.entrdt,a.details_workplan,b.details_workcompliance FROM workcompliance AS b, workplan AS a WHERE a.ulb_name=b.ulb_name AND a.staff_name=b.staff_name AND a.scheme=b.scheme AND a.dept=b.dept AND a.desig=b.desig AND a.year_workplan=b.year_workplan AND a.month_workplan=b.month_workplan AND a.week_workplan=b.week_workplan order by b.ulb_name,b.slno";
+                    strQuery = "SELECT b.ulb_name,b.entrdt,b.scheme,b.schemeother,b.dept,b.deptother,b.desig,b.desigother,b.staff_name,b.year_workplan,b.month_workplan,b.week_workplan,a.entrdt,a.details_workplan,b.details_workcompliance FROM workcompliance AS b, workplan AS a WHERE a.ulb_name=b.ulb_name AND a.staff_name=b.staff_name AND a.scheme=b.scheme AND a.dept=b.dept AND a.desig=b.desig AND a.year_workplan=b.year_workplan AND a.month_workplan=b.month_workplan AND a.week_workplan=b.week_workplan order by b.ulb_name,b.slno";
                 }
                 else
                 {
-                    p = "SELECT b.ulb_name,b.entrdt,b.scheme,b.schemeother,b.dept,b.deptother,b.desig,b.desigother,b.staff_name,b.year_workplan,b.month_workplan,b.week_workplan,a.entrdt,a.details_workplan,b.details_workcompliance FROM workcompliance AS b, workplan AS a WHERE (a.ulb_name=b.ulb_name AND a.staff_name=b.staff_name AND a.scheme=b.scheme AND a.dept=b.dept AND a.desig=b.desig AND a.year_workplan=b.year_workplan AND a.month_workplan=b.month_workplan AND a.week_workplan=b.week_workplan) AND b.ulb_name='" + MySqlHelper.EscapeString(ddlULB.SelectedItem.ToString().Trim()) + "' order by b.slno";
+                    strQuery = "SELECT b.ulb_name,b.entrdt,b.scheme,b.schemeother,b.dept,b.deptother,b.desig,b.desigother,b.staff_name,b.year_workplan,b.month_workplan,b.week_workplan,a.entrdt,a.details_workplan,b.details_workcompliance FROM workcompliance AS b, workplan AS a WHERE (a.ulb_name=b.ulb_name AND a.staff_name=b.staff_name AND a.scheme=b.scheme AND a.dept=b.dept AND a.desig=b.desig AND a.year_workplan=b.year_workplan AND a.month_workplan=b.month_workplan AND a.week_workplan=b.week_workplan) AND b.ulb_name='" + MySqlHelper.EscapeString(ddlULB.SelectedItem.ToString().Trim()) + "' order by b.slno";
                 }
 
-                DataTable dttest = objDataTransaction.SelectDataTable(p);
+                DataTable dtReport = objDataTransaction.SelectDataTable(strQuery);
                 
-                if (dttest.Rows.Count > 0)
+                if (dtReport.Rows.Count > 0)
                 {
                     int intRow = 0;
-                    for (int i = 0; i < dttest.Rows.Count; i++)
+                    for (int i = 0; i < dtReport.Rows.Count; i++)
                     {
                         HtmlTableRow tr = new HtmlTableRow();
 
@@ -332,12 +332,12 @@ namespace ulbempworkplan
                             tr.Attributes.Add("class", "active-row");
                         }
 
-                        for (int j = 0; j < dttest.Columns.Count; j++)
+                        for (int j = 0; j < dtReport.Columns.Count; j++)
                         {
                             HtmlTableCell td = new HtmlTableCell();
 
-                            if (dttest.Rows[i][j] != DBNull.Value)
-                                td.InnerText = dttest.Rows[i][j].ToString();
+                            if (dtReport.Rows[i][j] != DBNull.Value)
+                                td.InnerText = dtReport.Rows[i][j].ToString();
 
                                 // Null cells are still added empty so every row keeps the same
                                 // column positions.
@@ -536,8 +536,8 @@ namespace ulbempworkplan
 
 
                     // Font covers rows 1 to i, one row past the last data row.
-                    ExcelRange rngtest = ws1.Cells[1, 1, i, 15];
-                    rngtest.Style.Font.SetFromFont(new System.Drawing.Font("Times New Roman", 12));
+                    ExcelRange rngSheet = ws1.Cells[1, 1, i, 15];
+                    rngSheet.Style.Font.SetFromFont(new System.Drawing.Font("Times New Roman", 12));
 
                     ws1.Protection.IsProtected = false;
                     ws1.Protection.AllowSelectLockedCells = false;
@@ -622,12 +622,12 @@ namespace ulbempworkplan
                     strQuery = "SELECT b.ulb_name,DATE_FORMAT(b.entrdt,'%d/%m/%Y') as entrdt,b.scheme,b.schemeother,b.dept,b.deptother,b.desig,b.desigother,b.staff_name,b.year_workplan,b.month_workplan,b.week_workplan,a.entrdt,a.details_workplan,b.details_workcompliance FROM workcompliance AS b, workplan AS a WHERE (a.ulb_name=b.ulb_name AND a.staff_name=b.staff_name AND a.scheme=b.scheme AND a.dept=b.dept AND a.desig=b.desig AND a.year_workplan=b.year_workplan AND a.month_workplan=b.month_workplan AND a.week_workplan=b.week_workplan) AND b.ulb_name='" + MySqlHelper.EscapeString(ddlULB.SelectedItem.ToString().Trim()) + "' order by b.slno";
                 }
 
-                #region for employee
-                DataTable dtSendMail = objDataTransaction.SelectDataTable(strQuery);
+                #region for CSV download
+                DataTable dtReport = objDataTransaction.SelectDataTable(strQuery);
 
-                if (dtSendMail != null)
+                if (dtReport != null)
                 {
-                    if (dtSendMail.Rows.Count > 0)
+                    if (dtReport.Rows.Count > 0)
                     {
                         // Buffered output and headers are cleared so only the CSV text is sent.
                         Response.Clear();
@@ -635,7 +635,7 @@ namespace ulbempworkplan
                         Response.ClearContent();
                         Response.ContentType = "text/CSV";
                         Response.AddHeader("content-disposition", "attachment; filename=\"Vehicle Master.csv\"");
-                        Response.Write(ToCSV(dtSendMail));
+                        Response.Write(ToCSV(dtReport));
                         Response.End();
 
                     }

@@ -84,7 +84,7 @@ namespace ulbempworkplan
             {
 
                 DataTable dtbl = objDataTransaction.SelectDataTable("select * from ulb_master order by ulb_name");
-                List<ListItem> lt = new List<ListItem>();
+                List<ListItem> lstULB = new List<ListItem>();
 
                 // The list is cleared only when rows exist. An empty ulb_master leaves whatever
                 // items the markup declares.
@@ -93,9 +93,9 @@ namespace ulbempworkplan
                     ddlULB.Items.Clear();
                     for (int i = 0; i < dtbl.Rows.Count; i++)
                     {
-                        lt.Add(new ListItem(dtbl.Rows[i]["ulb_name"].ToString(), dtbl.Rows[i]["ulb_code"].ToString()));
+                        lstULB.Add(new ListItem(dtbl.Rows[i]["ulb_name"].ToString(), dtbl.Rows[i]["ulb_code"].ToString()));
                     }
-                    ddlULB.Items.AddRange(lt.ToArray());
+                    ddlULB.Items.AddRange(lstULB.ToArray());
                     // The first entry is selected, which is the first ULB by name because of the
                     // query's ordering.
                     ddlULB.SelectedIndex = 0;

@@ -109,16 +109,16 @@ namespace ulbempworkplan
             try
             {
                 DataTable dt = objDataTransaction.SelectDataTable("select * from ulb_master order by ulb_name");
-                List<ListItem> city = new List<ListItem>();
+                List<ListItem> lstULB = new List<ListItem>();
                 if (dt.Rows.Count > 0)
                 {
                     ddlULB.Items.Clear();
 
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        city.Add(new ListItem(dt.Rows[i]["ulb_name"].ToString(), dt.Rows[i]["ulb_code"].ToString()));
+                        lstULB.Add(new ListItem(dt.Rows[i]["ulb_name"].ToString(), dt.Rows[i]["ulb_code"].ToString()));
                     }
-                    ddlULB.Items.AddRange(city.ToArray());
+                    ddlULB.Items.AddRange(lstULB.ToArray());
                     ddlULB.SelectedIndex = 0;
 
                 }
@@ -444,9 +444,9 @@ namespace ulbempworkplan
 
                 sql12 += "'" + sysdate.ToString() + "'" + ")";
 
-                int writclecount = objDataTransaction.executeNonSelectSQL(sql12);
+                int intRes = objDataTransaction.executeNonSelectSQL(sql12);
 
-                if (writclecount > 0)
+                if (intRes > 0)
                 {
                     ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Record saved Successfully')", true);
                 }

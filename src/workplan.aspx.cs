@@ -90,15 +90,15 @@ namespace ulbempworkplan
             {
                 DataTable dt = objDataTransaction.SelectDataTable("select * from ulb_master order by ulb_name");
 
-                List<ListItem> asset = new List<ListItem>();
+                List<ListItem> lstULB = new List<ListItem>();
                 if (dt.Rows.Count > 0)
                 {
                     ddlULB.Items.Clear();
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        asset.Add(new ListItem(dt.Rows[i]["ulb_name"].ToString(), dt.Rows[i]["ulb_code"].ToString()));
+                        lstULB.Add(new ListItem(dt.Rows[i]["ulb_name"].ToString(), dt.Rows[i]["ulb_code"].ToString()));
                     }
-                    ddlULB.Items.AddRange(asset.ToArray());
+                    ddlULB.Items.AddRange(lstULB.ToArray());
                     ddlULB.SelectedIndex = 0;
                 }                
             }
